@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MySql.Data.MySqlClient;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace JHCISEXPORT.Tests
+{
+    /// <summary>Drives Form1 as a user would, answering the modal windows it opens.</summary>
+    static class Ui
+    {
+        public static string ConfigPath => AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+
+        public static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Runs action while a timer answers each modal window it opens: a message box is closed
+        /// and its text kept, any other window is handed to answer.
+        /// </summary>
+        public static List<string> Run(Action action, Action<Form> answer = null)
+        {
+            var messages = new List<string>();
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                timer.Stop();
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
+                {
+                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (text != null)
+                    {
+                        messages.Add((string)text.GetValue(f));
+                        f.Close();
+                    }
+                    else
+                    {
+                        answer(f);
+                    }
+                }
+                timer.Start();
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return messages;
+        }
+
+        /// <summary>Shows a new Form1, which loads its settings and rights as the program does at start.</summary>
+        public static Form1 Open()
+        {
+            var form = new Form1();
+            Assert.Empty(Run(form.Show));
+            return form;
+        }
+
+        public static List<string> Click(Form form, string button)
+        {
+            return Run(Find<Button>(form, button).PerformClick);
+        }
+
+        public static List<string> TypeAndEnter(Form form, string box, string text)
+        {
+            TextBox textBox = Find<TextBox>(form, box);
+            textBox.Text = text;
+            MethodInfo keyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance);
+            return Run(() => keyPress.Invoke(textBox, new object[] { new KeyPressEventArgs('\r') }));
+        }
+
+        /// <summary>Runs SQL on the stand-in database with the login that the tests' config names.</summary>
+        public static void Sql(params string[] statements)
+        {
+            var s = ConfigurationManager.AppSettings;
+            using (var conn = new MySqlConnection("SERVER=" + s["server_ip"] + ";PORT=" + s["port"] + ";DATABASE=" + s["dbname"] + ";UID=" + s["username"] + ";PASSWORD=" + s["password"] + ";"))
+            {
+                conn.Open();
+                foreach (string sql in statements)
+                {
+                    new MySqlCommand(sql, conn).ExecuteNonQuery();
+                }
+            }
+        }
+
+        public static void EmptyDatabase()
+        {
+            foreach (string table in new[] { "cright", "chospital", "ctitle", "person", "visit", "visitdrug", "cdrug", "user", "visitdiag", "cdisease", "sysdrugdose" })
+            {
+                Sql("delete from " + table);
+            }
+        }
+
+        /// <summary>Runs a test that saves settings, then puts the tests' config file back.</summary>
+        public static KeyValueConfigurationCollection Saving(Action action)
+        {
+            byte[] before = File.ReadAllBytes(ConfigPath);
+            try
+            {
+                action();
+                return ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings;
+            }
+            finally
+            {
+                File.WriteAllBytes(ConfigPath, before);
+            }
+        }
+    }
+}
