@@ -865,7 +865,7 @@ namespace JHCISEXPORT
 
                 writetext4.Close();
 
-                CreateTIS620(cache_path, "\\" + "OpServices" + sampleDate_filename_no_time + ".TXT");
+                CreateTIS620(cache_path, "\\" + "OPServices" + sampleDate_filename_no_time + ".TXT");
 
                 /**** /// OP ****/
 

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Ionic.Zip;
+using Xunit;
+
+namespace JHCISEXPORT.Tests
+{
+    public class ExportTests
+    {
+        static readonly string Cache = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "cache_ssop");
+
+        static Form1 OpenExportTab(string folder)
+        {
+            Ui.EmptyDatabase();
+            Ui.Sql("insert into cright values ('S1','ประกันสังคม','2'),('S2','ประกันสังคม 2','2')",
+                "insert into ctitle values ('003','นาย')",
+                "insert into person values ('00123',1,'1100000000001','003','สมชาย','ใจดี','S1','10999')," +
+                    "('00123',2,'1100000000002','003','สมหญิง','รักดี','S2','10999'),('00123',3,'1100000000003','003','สมศักดิ์','มีสุข','S1','10888')",
+                "insert into visit values ('00123',1,'00123',1,'2026-01-05','08:30:00','09:00:00'),('00123',2,'00123',1,'2026-01-10','10:00:00','10:15:00')," +
+                    "('00123',3,'00123',2,'2026-01-06','11:00:00','11:10:00'),('00123',4,'00123',1,'2026-02-01','11:00:00','11:10:00'),('00123',5,'00123',3,'2026-01-07','09:00:00','09:10:00')",
+                "insert into cdrug values ('D1','พาราเซตามอล 500','01','','แผง')",
+                "insert into user values ('doc1','3100000000001','12345','1')",
+                "insert into visitdrug values ('00123',1,'D1',10,1.5,null,'ครั้งละ 1 เม็ด','doc1'),('00123',2,'D1',20,1.5,null,null,'doc1')," +
+                    "('00123',3,'D1',5,1.5,null,null,'doc1'),('00123',4,'D1',5,1.5,null,null,'doc1'),('00123',5,'D1',5,1.5,null,null,'doc1')",
+                "insert into visitdiag values (1,'J00','1','doc1',null),(2,'R51','1','doc1','2026-01-20'),(3,'J00','1','doc1',null),(5,'J00','1','doc1',null)",
+                "insert into cdisease values ('J00','ไข้หวัด'),('R51','ปวดศีรษะ')",
+                "insert into sysdrugdose values ('D1',1,'ครั้งละ 1 เม็ด')");
+            if (Directory.Exists(folder))
+            {
+                Directory.Delete(folder, true);
+            }
+            Directory.CreateDirectory(folder);
+
+            Form1 form = Ui.Open();
+            Ui.Find<TabControl>(form, "tabControl1").SelectedIndex = 0;
+            Ui.Find<DateTimePicker>(form, "dateTimePicker1").Value = new DateTime(2026, 1, 1);
+            Ui.Find<DateTimePicker>(form, "dateTimePicker2").Value = new DateTime(2026, 1, 31);
+            Ui.Find<TextBox>(form, "dirTextBox").Text = folder;
+            return form;
+        }
+
+        [Fact]
+        public void ExportZipsTheCheckedRightsVisitsOfTheMainFacilityInTheDatesAndSavesTheSession()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "export");
+            using (Form1 form = OpenExportTab(folder))
+            {
+                CheckedListBox rights = Ui.Find<CheckedListBox>(form, "checkedListBox1");
+                rights.SetItemChecked(rights.Items.IndexOf("S1: ประกันสังคม"), true);
+                List<string> messages = null;
+                var saved = Ui.Saving(() => messages = Ui.Click(form, "ExportButton"));
+
+                Assert.Equal(new[] { "ส่งออกเรียบร้อยแล้ว" }, messages);
+                string zip = Directory.GetFiles(folder).Single();
+                Match name = Regex.Match(Path.GetFileName(zip), @"^00123_SSOPBIL_0007_03_(\d{8})-\d{6}\.zip$");
+                Assert.True(name.Success, zip);
+                string date = name.Groups[1].Value;
+                using (ZipFile archive = ZipFile.Read(zip))
+                {
+                    Assert.Equal(new[] { "BILLTRAN", "BILLDISP", "OPServices" }.Select(f => f + date + ".TXT"), archive.Select(e => e.FileName));
+                    string billtran = Text(archive["BILLTRAN" + date + ".TXT"]);
+                    Assert.Contains("<RECCOUNT>2</RECCOUNT>", billtran);
+                    Assert.Equal(new[] { "1", "2" }, Rows(billtran, "BILLTRAN").Select(r => r[4]));
+                    Assert.Contains("|นายสมชาย ใจดี|10999|", billtran);
+                    Assert.Equal(new[] { "1", "2" }, Rows(Text(archive["BILLDISP" + date + ".TXT"]), "Dispensing").Select(r => r[1]));
+                    Assert.Equal(new[] { "1", "2" }, Rows(Text(archive["OPServices" + date + ".TXT"]), "OPServices").Select(r => r[0]));
+                }
+                Assert.Equal(new[] { "7", folder, "3", "00123", "รพ.สต.ทดสอบ" },
+                    new[] { "sent_no", "file_dir", "station", "hospcode", "hospname" }.Select(k => saved[k].Value));
+                Assert.Equal("8", Ui.Find<TextBox>(form, "sent_noTextBox").Text);
+                Assert.False(Directory.Exists(Cache));
+            }
+        }
+
+        [Fact]
+        public void ExportWithNoRightCheckedShowsTheErrorAndWritesNothing()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "export-none");
+            using (Form1 form = OpenExportTab(folder))
+            {
+                Assert.StartsWith("ไม่สามารถเชื่อมต่อกับฐานข้อมูลได้ (", Ui.Click(form, "ExportButton").Single());
+                Assert.Empty(Directory.GetFiles(folder));
+                Assert.True(Ui.Find<Button>(form, "ExportButton").Enabled);
+            }
+        }
+
+        /// <summary>Reads a claim file: checks its last line carries the MD5 of the bytes before it, and decodes those from TIS-620.</summary>
+        static string Text(ZipEntry entry)
+        {
+            var stream = new MemoryStream();
+            entry.Extract(stream);
+            byte[] file = stream.ToArray();
+            int end = file.Length - "<?EndNote Checksum=\"\"?>".Length - 32;
+            byte[] body = file.Take(end).ToArray();
+            string md5 = string.Concat(MD5.Create().ComputeHash(body).Select(b => b.ToString("x2")));
+            Assert.Equal("<?EndNote Checksum=\"" + md5 + "\"?>", Encoding.ASCII.GetString(file, end, file.Length - end));
+            return new string(body.Select(b => b < 0x80 ? (char)b : (char)(b - 0xA1 + 0x0E01)).ToArray());
+        }
+
+        static IEnumerable<string[]> Rows(string text, string section)
+        {
+            string rows = text.Split(new[] { "<" + section + ">" }, StringSplitOptions.None)[1].Split(new[] { "</" + section + ">" }, StringSplitOptions.None)[0];
+            return rows.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries).Select(r => r.Split('|'));
+        }
+    }
+}
