@@ -27,7 +27,7 @@ namespace JHCISEXPORT.Tests
             new Form1().CreateTIS620(dir, "\\OUT.TXT");
 
             byte[] body = Encoding.ASCII.GetBytes("<HNAME>?</HNAME>\r\n");
-            body[7] = 0xA1;
+            body[7] = 0xA1; // ก in TIS-620
             byte[] file = File.ReadAllBytes(Path.Combine(dir, "OUT.TXT"));
             string md5 = string.Concat(MD5.Create().ComputeHash(body).Select(b => b.ToString("x2")));
             Assert.Equal(body, file.Take(body.Length));
