@@ -1,8 +1,4 @@
-using System;
 using System.IO;
-using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using Xunit;
 
 namespace JHCISEXPORT.Tests
@@ -26,12 +22,7 @@ namespace JHCISEXPORT.Tests
 
             new Form1().CreateTIS620(dir, "\\OUT.TXT");
 
-            byte[] body = Encoding.ASCII.GetBytes("<HNAME>?</HNAME>\r\n");
-            body[7] = 0xA1; // ก in TIS-620
-            byte[] file = File.ReadAllBytes(Path.Combine(dir, "OUT.TXT"));
-            string md5 = string.Concat(MD5.Create().ComputeHash(body).Select(b => b.ToString("x2")));
-            Assert.Equal(body, file.Take(body.Length));
-            Assert.Equal("<?EndNote Checksum=\"" + md5 + "\"?>", Encoding.ASCII.GetString(file, body.Length, file.Length - body.Length));
+            Assert.Equal("<HNAME>ก</HNAME>\r\n", Ui.ClaimText(File.ReadAllBytes(Path.Combine(dir, "OUT.TXT"))));
             Assert.False(File.Exists(Path.Combine(dir, "utf8.TXT")));
         }
     }

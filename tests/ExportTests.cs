@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Ionic.Zip;
@@ -90,17 +88,11 @@ namespace JHCISEXPORT.Tests
             }
         }
 
-        /// <summary>Reads a claim file: checks its last line carries the MD5 of the bytes before it, and decodes those from TIS-620.</summary>
         static string Text(ZipEntry entry)
         {
             var stream = new MemoryStream();
             entry.Extract(stream);
-            byte[] file = stream.ToArray();
-            int end = file.Length - "<?EndNote Checksum=\"\"?>".Length - 32;
-            byte[] body = file.Take(end).ToArray();
-            string md5 = string.Concat(MD5.Create().ComputeHash(body).Select(b => b.ToString("x2")));
-            Assert.Equal("<?EndNote Checksum=\"" + md5 + "\"?>", Encoding.ASCII.GetString(file, end, file.Length - end));
-            return new string(body.Select(b => b < 0x80 ? (char)b : (char)(b - 0xA1 + 0x0E01)).ToArray());
+            return Ui.ClaimText(stream.ToArray());
         }
 
         static IEnumerable<string[]> Rows(string text, string section)

@@ -4,6 +4,8 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
 using System.Windows.Forms;
 using MySql.Data.MySqlClient;
 using Xunit;
@@ -97,10 +99,18 @@ namespace JHCISEXPORT.Tests
 
         public static void EmptyDatabase()
         {
-            foreach (string table in new[] { "cright", "chospital", "ctitle", "person", "visit", "visitdrug", "cdrug", "user", "visitdiag", "cdisease", "sysdrugdose" })
-            {
-                Sql("delete from " + table);
-            }
+            Sql(new[] { "cright", "chospital", "ctitle", "person", "visit", "visitdrug", "cdrug", "user", "visitdiag", "cdisease", "sysdrugdose" }
+                .Select(table => "delete from " + table).ToArray());
+        }
+
+        /// <summary>Reads a claim file: checks its last line carries the MD5 of the bytes before it, and decodes those from TIS-620.</summary>
+        public static string ClaimText(byte[] file)
+        {
+            int end = file.Length - "<?EndNote Checksum=\"\"?>".Length - 32;
+            byte[] body = file.Take(end).ToArray();
+            string md5 = string.Concat(MD5.Create().ComputeHash(body).Select(b => b.ToString("x2")));
+            Assert.Equal("<?EndNote Checksum=\"" + md5 + "\"?>", Encoding.ASCII.GetString(file, end, file.Length - end));
+            return new string(body.Select(b => b < 0x80 ? (char)b : (char)(b - 0xA1 + 0x0E01)).ToArray());
         }
 
         /// <summary>Runs a test that saves settings, then puts the tests' config file back.</summary>
