@@ -200,6 +200,12 @@ namespace JHCISEXPORT
                 rightValues.Add(selecteditem.ToString());
                 selectedItemCount++;
             }
+            // With no right checked the in-list below would be empty, which is a SQL syntax error.
+            if (selectedItemCount == 0)
+            {
+                MessageBox.Show("กรุณาเลือกสิทธิ");
+                return;
+            }
             // Rights are matched on the text "code: name". This is the same concat format
             // Form1_Load uses to fill the list, so a list item matches only while both formats
             // stay identical. The fragment also limits rows to people whose hosmain equals the
@@ -299,6 +305,7 @@ namespace JHCISEXPORT
                                      "group by v.visitno order by v.visitno " +
                                      ") as q1 ";
 
+                conn.Close();
                 conn = new MySqlConnection(connStr_OP);
                 conn.Open();
                 MySqlCommand cmd_get_count = new MySqlCommand(get_count, conn);
@@ -329,9 +336,10 @@ namespace JHCISEXPORT
                                  "    INNER JOIN user u ON u.username = vd.doctor1 " +
                                  "    where (v.visitdate between \"" + startDate + "\" and \"" + stopDate + "\") " +
                                   "" + rightcodenameList + "" +
-                                 "  and (cd.drugtype in ('01','05','10')  or (cd.drugtype = '04' and cd.drugtypesub in ('1','2','3'))) " +
+                                 "  and (cd.drugtype in ('01','05','10','11')  or (cd.drugtype = '04' and cd.drugtypesub in ('1','2','3'))) " +
                                  "    order by v.visitno ";
 
+                conn.Close();
                 conn = new MySqlConnection(connStr_OP);
                 conn.Open();
                 MySqlCommand cmd_get_count_supadv = new MySqlCommand(get_count_supadv, conn);
@@ -369,6 +377,7 @@ namespace JHCISEXPORT
 
                                  "  order by v.visitno ";
 
+                conn.Close();
                 conn = new MySqlConnection(connStr_OP);
                 conn.Open();
                 MySqlCommand cmd_get_count_op = new MySqlCommand(get_count_op, conn);
@@ -397,7 +406,7 @@ namespace JHCISEXPORT
                                  ",p.pid as HN" +
                                  ",'' as memberno" +
                                  ",sum((vd.unit * vd.realprice) + (vd.unit * if(vd.noclaimprice is null,0,vd.noclaimprice))) as amount " +
-                                  ",vd.unit * if(vd.noclaimprice is null,0,vd.noclaimprice) as Paid" +
+                                  ",sum(vd.unit * if(vd.noclaimprice is null,0,vd.noclaimprice)) as Paid" +
                                  ",'' as VerCode" +
                                  ",'A' as Tflag" +
                                  ",p.idcard as pid" +
@@ -418,6 +427,7 @@ namespace JHCISEXPORT
                                   "" + rightcodenameList + "" +
                               "group by v.visitno order by v.visitno ";
 
+                conn.Close();
                 conn = new MySqlConnection(connStr_OP);
                 conn.Open();
                 MySqlCommand cmd_BILLTRAN = new MySqlCommand(BILLTRAN, conn);
@@ -572,7 +582,7 @@ namespace JHCISEXPORT
                                   "    or (cd.drugtype = '04' and cd.drugtypesub in ('1','2','3')))) as ItemCnt " +
                                     ",sum((vd.unit * vd.realprice) + (vd.unit * if(vd.noclaimprice is null,0,vd.noclaimprice))) as ChargeAmount" +
                                   ",sum((vd.unit * vd.realprice))as ClaimAmt" +
-                                  ",vd.unit * if(vd.noclaimprice is null,0,vd.noclaimprice) as Paid" +
+                                  ",sum(vd.unit * if(vd.noclaimprice is null,0,vd.noclaimprice)) as Paid" +
                                   ",0.00 as OtherPay" +
                                   ",'HP' as reimbuser" +
                                   ", 'SS' as benefitplan" +
@@ -591,6 +601,7 @@ namespace JHCISEXPORT
                                   "  " + rightcodenameList + " and (cd.drugtype in ('01','05','10','11')  "+
                                   " or (cd.drugtype = '04' and cd.drugtypesub in ('1','2','3')))  group by v.visitno  " +
                                   " order by v.visitno";
+                conn.Close();
                 conn = new MySqlConnection(connStr_OP);
                 conn.Open();
                 MySqlCommand cmd_BILLDISP = new MySqlCommand(BILLDISP, conn);
@@ -658,6 +669,7 @@ namespace JHCISEXPORT
                         " order by v.visitno";
 
 
+                conn.Close();
                 conn = new MySqlConnection(connStr_OP);
                 conn.Open();
                 cmd_BILLDISP = new MySqlCommand(DrugITEM, conn);
@@ -738,7 +750,7 @@ namespace JHCISEXPORT
                                      ",'06' as TypeServ" +
                                      ", '1' as TypeIn" +
                                      ", '1' as TypeOut" +
-                                     ",d.appointdate as DTAppoint" +
+                                     ",date_format(d.appointdate,'%Y-%m-%d') as DTAppoint" +
                                      ",concat_ws('',if(u.licenseno is null,'-',if(u.officertype = '1','ว',if(u.officertype = '2','ท', " +
                                      "  if(u.officertype = '3','พ','-')))),if(u.licenseno is null,u.idcard,replace(replace(u.licenseno,'.',''),'/',''))) as SvPID" +
                                      ",'01' as Clinic" +
@@ -766,6 +778,7 @@ namespace JHCISEXPORT
                                   "	" + rightcodenameList + " group by v.visitno" +
                                      "   order by v.visitno ";
 
+                conn.Close();
                 conn = new MySqlConnection(connStr_OP);
                 conn.Open();
                 MySqlCommand cmd_OPService = new MySqlCommand(OPService, conn);
@@ -827,6 +840,7 @@ namespace JHCISEXPORT
 
                         " order by v.visitno,d.dxtype ";
 
+                conn.Close();
                 conn = new MySqlConnection(connStr_OP);
                 conn.Open();
                 cmd_OPService = new MySqlCommand(OPServiceDx, conn);
@@ -928,8 +942,8 @@ namespace JHCISEXPORT
             }
             finally
             {
-                // Only the last opened connection is closed here, because conn is reassigned for
-                // each query.
+                // Each earlier connection is closed before conn is reassigned for the next query,
+                // so only the last one is left to close here.
                 if (conn != null && conn.State == System.Data.ConnectionState.Open) {
                     conn.Close();
                 }
@@ -1165,9 +1179,10 @@ namespace JHCISEXPORT
         public void CreateTIS620(String cache_path, String filename)
         {
             String source = File.ReadAllText(cache_path + "\\utf8.TXT");
-            // The file is opened in Append mode and then written, closed and hashed. The steps
-            // must stay in this order so that the checksum covers exactly the encoded body.
-            FileStream fs = new FileStream(cache_path + "" + filename, FileMode.Append);
+            // The file is created anew, replacing any left by a failed export, then written, closed
+            // and hashed. The steps must stay in this order so that the checksum covers exactly
+            // the encoded body.
+            FileStream fs = new FileStream(cache_path + "" + filename, FileMode.Create);
             byte[] datasource = JHCISEXPORT.ConvertCode.ToTIS620(source);
             fs.Write(datasource, 0, datasource.Length);
             fs.Close();

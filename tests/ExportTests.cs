@@ -13,6 +13,8 @@ namespace JHCISEXPORT.Tests
     {
         static readonly string Cache = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "cache_ssop");
 
+        const string Connections = "select variable_value from information_schema.global_status where variable_name = 'Connections'";
+
         static Form1 OpenExportTab(string folder)
         {
             Ui.EmptyDatabase();
@@ -21,11 +23,12 @@ namespace JHCISEXPORT.Tests
                 "insert into person values ('00123',1,'1100000000001','003','สมชาย','ใจดี','S1','10999')," +
                     "('00123',2,'1100000000002','003','สมหญิง','รักดี','S2','10999'),('00123',3,'1100000000003','003','สมศักดิ์','มีสุข','S1','10888')",
                 "insert into visit values ('00123',1,'00123',1,'2026-01-05','08:30:00','09:00:00'),('00123',2,'00123',1,'2026-01-10','10:00:00','10:15:00')," +
-                    "('00123',3,'00123',2,'2026-01-06','11:00:00','11:10:00'),('00123',4,'00123',1,'2026-02-01','11:00:00','11:10:00'),('00123',5,'00123',3,'2026-01-07','09:00:00','09:10:00')",
-                "insert into cdrug values ('D1','พาราเซตามอล 500','01','','แผง')",
+                    "('00123',3,'00123',2,'2026-01-06','11:00:00','11:10:00'),('00123',4,'00123',1,'2026-02-01','11:00:00','11:10:00'),('00123',5,'00123',3,'2026-01-07','09:00:00','09:10:00')," +
+                    "('00123',6,'00123',1,'2026-01-12','13:00:00','13:05:00')",
+                "insert into cdrug values ('D1','พาราเซตามอล 500','01','','แผง'),('D2','ยาสมุนไพร','11','','ขวด')",
                 "insert into user values ('doc1','3100000000001','12345','1')",
-                "insert into visitdrug values ('00123',1,'D1',10,1.5,null,'ครั้งละ 1 เม็ด','doc1'),('00123',2,'D1',20,1.5,null,null,'doc1')," +
-                    "('00123',3,'D1',5,1.5,null,null,'doc1'),('00123',4,'D1',5,1.5,null,null,'doc1'),('00123',5,'D1',5,1.5,null,null,'doc1')",
+                "insert into visitdrug values ('00123',1,'D1',10,1.5,2,'ครั้งละ 1 เม็ด','doc1'),('00123',1,'D1',4,1.5,3,null,'doc1'),('00123',2,'D1',20,1.5,null,null,'doc1')," +
+                    "('00123',3,'D1',5,1.5,null,null,'doc1'),('00123',4,'D1',5,1.5,null,null,'doc1'),('00123',5,'D1',5,1.5,null,null,'doc1'),('00123',6,'D2',2,20,null,null,'doc1')",
                 "insert into visitdiag values (1,'J00','1','doc1',null),(2,'R51','1','doc1','2026-01-20'),(3,'J00','1','doc1',null),(5,'J00','1','doc1',null)",
                 "insert into cdisease values ('J00','ไข้หวัด'),('R51','ปวดศีรษะ')",
                 "insert into sysdrugdose values ('D1',1,'ครั้งละ 1 เม็ด')");
@@ -51,10 +54,15 @@ namespace JHCISEXPORT.Tests
             {
                 CheckedListBox rights = Ui.Find<CheckedListBox>(form, "checkedListBox1");
                 rights.SetItemChecked(rights.Items.IndexOf("S1: ประกันสังคม"), true);
+                // A failed export on the same day left its files behind.
+                Directory.CreateDirectory(Cache);
+                File.WriteAllText(Path.Combine(Cache, "BILLTRAN" + DateTime.Now.ToString("yyyyMMdd") + ".TXT"), "stale");
+                object connections = Ui.Sql(Connections);
                 List<string> messages = null;
                 var saved = Ui.Saving(() => messages = Ui.Click(form, "ExportButton"));
 
                 Assert.Equal(new[] { "ส่งออกเรียบร้อยแล้ว" }, messages);
+                Assert.InRange(Convert.ToInt32(Ui.Sql(Connections)) - Convert.ToInt32(connections), 0, 1);
                 string zip = Directory.GetFiles(folder).Single();
                 Match name = Regex.Match(Path.GetFileName(zip), @"^00123_SSOPBIL_0007_03_(\d{8})-\d{6}\.zip$");
                 Assert.True(name.Success, zip);
@@ -63,11 +71,17 @@ namespace JHCISEXPORT.Tests
                 {
                     Assert.Equal(new[] { "BILLTRAN", "BILLDISP", "OPServices" }.Select(f => f + date + ".TXT"), archive.Select(e => e.FileName));
                     string billtran = Text(archive["BILLTRAN" + date + ".TXT"]);
-                    Assert.Contains("<RECCOUNT>2</RECCOUNT>", billtran);
-                    Assert.Equal(new[] { "1", "2" }, Rows(billtran, "BILLTRAN").Select(r => r[4]));
+                    Assert.StartsWith("<?xml", billtran);
+                    Assert.Contains("<RECCOUNT>3</RECCOUNT>", billtran);
+                    Assert.Equal(new[] { "1", "2", "6" }, Rows(billtran, "BILLTRAN").Select(r => r[4]));
                     Assert.Contains("|นายสมชาย ใจดี|10999|", billtran);
-                    Assert.Equal(new[] { "1", "2" }, Rows(Text(archive["BILLDISP" + date + ".TXT"]), "Dispensing").Select(r => r[1]));
-                    Assert.Equal(new[] { "1", "2" }, Rows(Text(archive["OPServices" + date + ".TXT"]), "OPServices").Select(r => r[0]));
+                    // Amount, Paid and ClaimAmt of visit 1 are each the sum over its two drug rows.
+                    Assert.Equal(new[] { "53.0000", "32.0000", "21.0000" }, new[] { 8, 9, 16 }.Select(i => Rows(billtran, "BILLTRAN").First()[i]));
+                    string billdisp = Text(archive["BILLDISP" + date + ".TXT"]);
+                    Assert.Contains("<RECCOUNT>3</RECCOUNT>", billdisp);
+                    Assert.Equal(new[] { "1", "2", "6" }, Rows(billdisp, "Dispensing").Select(r => r[1]));
+                    Assert.Equal(new[] { "53.0000", "21.0000", "32.0000" }, Rows(billdisp, "Dispensing").First().Skip(9).Take(3));
+                    Assert.Equal(new[] { "1|", "2|2026-01-20", "6|" }, Rows(Text(archive["OPServices" + date + ".TXT"]), "OPServices").Select(r => r[0] + "|" + r[10]));
                 }
                 Assert.Equal(new[] { "7", folder, "3", "00123", "รพ.สต.ทดสอบ" },
                     new[] { "sent_no", "file_dir", "station", "hospcode", "hospname" }.Select(k => saved[k].Value));
@@ -82,7 +96,7 @@ namespace JHCISEXPORT.Tests
             string folder = Path.Combine(Path.GetTempPath(), "export-none");
             using (Form1 form = OpenExportTab(folder))
             {
-                Assert.StartsWith("ไม่สามารถเชื่อมต่อกับฐานข้อมูลได้ (", Ui.Click(form, "ExportButton").Single());
+                Assert.Equal(new[] { "กรุณาเลือกสิทธิ" }, Ui.Click(form, "ExportButton"));
                 Assert.Empty(Directory.GetFiles(folder));
                 Assert.True(Ui.Find<Button>(form, "ExportButton").Enabled);
             }

@@ -83,18 +83,20 @@ namespace JHCISEXPORT.Tests
             return Run(() => keyPress.Invoke(textBox, new object[] { new KeyPressEventArgs('\r') }));
         }
 
-        /// <summary>Runs SQL on the stand-in database with the login that the tests' config names.</summary>
-        public static void Sql(params string[] statements)
+        /// <summary>Runs SQL on the stand-in database with the login that the tests' config names, and gives the last statement's first value.</summary>
+        public static object Sql(params string[] statements)
         {
+            object value = null;
             var s = ConfigurationManager.AppSettings;
             using (var conn = new MySqlConnection("SERVER=" + s["server_ip"] + ";PORT=" + s["port"] + ";DATABASE=" + s["dbname"] + ";UID=" + s["username"] + ";PASSWORD=" + s["password"] + ";"))
             {
                 conn.Open();
                 foreach (string sql in statements)
                 {
-                    new MySqlCommand(sql, conn).ExecuteNonQuery();
+                    value = new MySqlCommand(sql, conn).ExecuteScalar();
                 }
             }
+            return value;
         }
 
         public static void EmptyDatabase()
