@@ -87,6 +87,7 @@ namespace JHCISEXPORT
                     checkedListBox1.Items.Add(rightname);
                 }
                 reader.Close();
+                conn.Close();
 
             }
             catch (MySqlException ex)
@@ -115,7 +116,7 @@ namespace JHCISEXPORT
                 databaseExists = true;
              
             }
-            catch (MySqlException ex)
+            catch (Exception ex)
             {
                 databaseExists = false;
                 MessageBox.Show("ไม่สามารถเชื่อมต่อกับฐานข้อมูลได้ (" + ex.Message + ")");
@@ -124,7 +125,7 @@ namespace JHCISEXPORT
             {
                 // conn is assigned before Open, so it is not null here unless the connection
                 // string itself is rejected.
-                if(conn.State == System.Data.ConnectionState.Open) { conn.Close(); }
+                if(conn != null && conn.State == System.Data.ConnectionState.Open) { conn.Close(); }
                 
             }
 
@@ -1072,7 +1073,7 @@ namespace JHCISEXPORT
                 }
                 finally
                 {
-                    if (conn.State == System.Data.ConnectionState.Open)
+                    if (conn != null && conn.State == System.Data.ConnectionState.Open)
                     {
                         conn.Close();
                         // A successful lookup also resets the progress bar and re-enables Export.
@@ -1158,7 +1159,7 @@ namespace JHCISEXPORT
                 }
                 finally
                 {
-                    if (conn.State == System.Data.ConnectionState.Open)
+                    if (conn != null && conn.State == System.Data.ConnectionState.Open)
                     {
                         conn.Close();
                         progressBar1.Value = 0;
