@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -56,7 +57,7 @@ namespace JHCISEXPORT.Tests
                 rights.SetItemChecked(rights.Items.IndexOf("S1: ประกันสังคม"), true);
                 // A failed export on the same day left its files behind.
                 Directory.CreateDirectory(Cache);
-                File.WriteAllText(Path.Combine(Cache, "BILLTRAN" + DateTime.Now.ToString("yyyyMMdd") + ".TXT"), "stale");
+                File.WriteAllText(Path.Combine(Cache, "BILLTRAN" + DateTime.Now.ToString("yyyyMMdd", CultureInfo.GetCultureInfo("en-US")) + ".TXT"), "stale");
                 object connections = Ui.Sql(Connections);
                 List<string> messages = null;
                 var saved = Ui.Saving(() => messages = Ui.Click(form, "ExportButton"));
@@ -73,14 +74,16 @@ namespace JHCISEXPORT.Tests
                     string billtran = Text(archive["BILLTRAN" + date + ".TXT"]);
                     Assert.StartsWith("<?xml", billtran);
                     Assert.Contains("<RECCOUNT>3</RECCOUNT>", billtran);
-                    Assert.Equal(new[] { "1", "2", "6" }, Rows(billtran, "BILLTRAN").Select(r => r[4]));
+                    List<string[]> billtranRows = Rows(billtran, "BILLTRAN").ToList();
+                    Assert.Equal(new[] { "1", "2", "6" }, billtranRows.Select(r => r[4]));
                     Assert.Contains("|นายสมชาย ใจดี|10999|", billtran);
                     // Amount, Paid and ClaimAmt of visit 1 are each the sum over its two drug rows.
-                    Assert.Equal(new[] { "53.0000", "32.0000", "21.0000" }, new[] { 8, 9, 16 }.Select(i => Rows(billtran, "BILLTRAN").First()[i]));
+                    Assert.Equal(new[] { "53.0000", "32.0000", "21.0000" }, new[] { 8, 9, 16 }.Select(i => billtranRows[0][i]));
                     string billdisp = Text(archive["BILLDISP" + date + ".TXT"]);
                     Assert.Contains("<RECCOUNT>3</RECCOUNT>", billdisp);
-                    Assert.Equal(new[] { "1", "2", "6" }, Rows(billdisp, "Dispensing").Select(r => r[1]));
-                    Assert.Equal(new[] { "53.0000", "21.0000", "32.0000" }, Rows(billdisp, "Dispensing").First().Skip(9).Take(3));
+                    List<string[]> dispensing = Rows(billdisp, "Dispensing").ToList();
+                    Assert.Equal(new[] { "1", "2", "6" }, dispensing.Select(r => r[1]));
+                    Assert.Equal(new[] { "53.0000", "21.0000", "32.0000" }, dispensing[0].Skip(9).Take(3));
                     Assert.Equal(new[] { "1|", "2|2026-01-20", "6|" }, Rows(Text(archive["OPServices" + date + ".TXT"]), "OPServices").Select(r => r[0] + "|" + r[10]));
                 }
                 Assert.Equal(new[] { "7", folder, "3", "00123", "รพ.สต.ทดสอบ" },
