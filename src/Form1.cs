@@ -396,7 +396,7 @@ namespace JHCISEXPORT
 
 
 
-                /************ ส่วน BIILTRAN ******************/
+                /************ ส่วน BILLTRAN ******************/
 
                 string BILLTRAN = "SELECT " +
                                  "'' as Authcode" +
@@ -437,8 +437,8 @@ namespace JHCISEXPORT
                 string BILLTRAN_RESULT = "";
                 while (reader_BILLTRAN.Read())
                 {
-                    // Every row begins with CRLF, so the opening tag written at 1043 is followed
-                    // directly by the first row, and an empty result leaves the tag with no rows.
+                    // Every row begins with CRLF, so the opening tag written below is followed directly
+                    // by the first row, and an empty result leaves the tag with no rows.
                     BILLTRAN_RESULT += "\r\n";
                     BILLTRAN_RESULT = BILLTRAN_RESULT + station + "|";
                     BILLTRAN_RESULT = BILLTRAN_RESULT + reader_BILLTRAN["Authcode"].ToString() + "|";
@@ -471,7 +471,7 @@ namespace JHCISEXPORT
 
 
 
-                /************ SUB BIILTRAN ******************/
+                /************ SUB BILLTRAN ******************/
 
                 string SERVICES = "SELECT v.visitno as Invno" +
                                   ",date_format(v.visitdate,\"%Y-%m-%d\") as SvDate" +
@@ -512,7 +512,7 @@ namespace JHCISEXPORT
 
 
                 // This runs on the connection opened for BILLTRAN, which is only possible because
-                // that reader was closed at 965.
+                // that reader was closed above.
                 cmd_BILLTRAN = new MySqlCommand(SERVICES, conn);
                 AddFilterParameters(cmd_BILLTRAN, rightValues, hosmaincode);
                 reader_BILLTRAN = cmd_BILLTRAN.ExecuteReader();
@@ -914,7 +914,7 @@ namespace JHCISEXPORT
 
                 
                 // The session number just used is stored as the last sent. The text box is then
-                // raised by one at 1414, so Form1_Load and the box agree on the next number.
+                // raised by one below, so Form1_Load and the box agree on the next number.
                 configManager.AppSettings.Settings["sent_no"].Value = sent_noTextBox.Text;
                 configManager.AppSettings.Settings["file_dir"].Value = dirTextBox.Text;
 
