@@ -980,22 +980,21 @@ namespace JHCISEXPORT
             if (result == DialogResult.OK)
             {
                 dirTextBox.Text = folderBrowserDialog1.SelectedPath;
-                Environment.SpecialFolder root = folderBrowserDialog1.RootFolder;
 
             }
         }
 
-        public string GetMD5Hash(string dir)
+        public string GetMD5Hash(string path)
         {
             // The digest is written as lowercase hex, two characters per byte, giving 32
             // characters for MD5.
             MD5 md5Hash = MD5.Create();
-            byte[] bytes = File.ReadAllBytes(dir);
+            byte[] bytes = File.ReadAllBytes(path);
             bytes = md5Hash.ComputeHash(bytes);
             var sb = new StringBuilder();
             foreach (var b in bytes)
             {
-                sb.Append(b.ToString("x2").ToLower());
+                sb.Append(b.ToString("x2"));
             }
             string md5 = sb.ToString();
 
@@ -1007,9 +1006,8 @@ namespace JHCISEXPORT
             byte[] bytes, hashArray;
             var md5 = new MD5CryptoServiceProvider();
 
-            // UTF8Encoding.Default resolves to Encoding.Default, the system ANSI code page, not
-            // UTF-8.
-            bytes = System.Text.UTF8Encoding.Default.GetBytes(originalPassword);
+            // Encoding.Default is the system ANSI code page.
+            bytes = Encoding.Default.GetBytes(originalPassword);
             hashArray = md5.ComputeHash(bytes);
 
             // The result is uppercase byte pairs separated by hyphens, for example "9E-10-...".
@@ -1032,8 +1030,8 @@ namespace JHCISEXPORT
             string port = ConfigurationManager.AppSettings["port"];
             string connStr = "SERVER=" + serverIP + ";PORT=" + port + ";DATABASE=" + dbName + ";UID=" + username + ";PASSWORD=" + password + ";";
 
-            // The lookup runs only on Enter, character 13.
-            if(e.KeyChar == (char)13 )
+            // The lookup runs only on Enter.
+            if(e.KeyChar == (char)Keys.Enter)
             {
                 MySqlConnection conn = null;
 
@@ -1123,7 +1121,7 @@ namespace JHCISEXPORT
             string port = ConfigurationManager.AppSettings["port"];
             string connStr = "SERVER=" + serverIP + ";PORT=" + port + ";DATABASE=" + dbName + ";UID=" + username + ";PASSWORD=" + password + ";";
 
-            if (e.KeyChar == (char)13)
+            if (e.KeyChar == (char)Keys.Enter)
             {
                 MySqlConnection conn = null;
 
@@ -1183,25 +1181,23 @@ namespace JHCISEXPORT
             // The file is created anew, replacing any left by a failed export, then written, closed
             // and hashed. The steps must stay in this order so that the checksum covers exactly
             // the encoded body.
-            FileStream fs = new FileStream(cache_path + "" + filename, FileMode.Create);
-            byte[] datasource = JHCISEXPORT.ConvertCode.ToTIS620(source);
+            FileStream fs = new FileStream(cache_path + filename, FileMode.Create);
+            byte[] datasource = ConvertCode.ToTIS620(source);
             fs.Write(datasource, 0, datasource.Length);
             fs.Close();
         
             
             // Generate check sum.
-            string check_sum = GetMD5Hash(cache_path + "" + filename);
+            string check_sum = GetMD5Hash(cache_path + filename);
 
             // The trailer is plain ASCII, so its UTF-8 bytes are the same as its TIS-620 bytes.
             // The result is a single encoding across the whole file.
-            fs = new FileStream(cache_path + "" + filename, FileMode.Append);
+            fs = new FileStream(cache_path + filename, FileMode.Append);
             byte[] ectag = Encoding.UTF8.GetBytes("<?EndNote Checksum=\"");
             byte[] checksum_byte = Encoding.UTF8.GetBytes(check_sum);
             byte[] ecend = Encoding.UTF8.GetBytes("\"?>");
             fs.Write(ectag, 0, ectag.Length);
-            // check_sum.Length equals the byte count here only because the hex digest is ASCII: 32
-            // characters give 32 bytes.
-            fs.Write(checksum_byte, 0, check_sum.Length);
+            fs.Write(checksum_byte, 0, checksum_byte.Length);
             fs.Write(ecend, 0, ecend.Length);
             fs.Close();
 
