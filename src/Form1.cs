@@ -6,11 +6,8 @@ using MySql.Data.MySqlClient;
 using System.IO;
 using System.Text;
 using System.Security.Cryptography;
-using JHCISEXPORT;
-using System.Threading;
 using Ionic.Zip;
 using System.Globalization;
-using System.Runtime.InteropServices;
 
 
 // v 1.18.1003 สิทธิ SS เลข 2
